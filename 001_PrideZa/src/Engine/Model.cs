@@ -137,3 +137,7 @@ public sealed class Subsection
         return GroupRu;
     }
 }
+
+public sealed class Card
+{
+}
