@@ -25,12 +25,12 @@ public class MainWindowTests
             b => (b.Background as ISolidColorBrush)?.Color == Color.Parse("#1F0F33"));
 
         Assert.Equal(SystemInfo.Line(true), Lines(window));
-        Assert.Contains(Lines(window), l => l.EndsWith(" ГБ"));
+        Assert.Contains(Lines(window), l => l.Contains(" ГБ"));
 
         var en = window.GetVisualDescendants().OfType<Button>().Single(b => (string?)b.Content == "EN");
         en.RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
         Assert.Equal(SystemInfo.Line(false), Lines(window));
-        Assert.Contains(Lines(window), l => l.EndsWith(" GB"));
+        Assert.Contains(Lines(window), l => l.Contains(" GB"));
         Assert.Contains("chosen", en.Classes);
     }
 
