@@ -90,13 +90,13 @@ public static class SystemInfo
     {
       var type = buf[i]; var len = buf[i + 1];
       if (type == 127 || len < 4) break;   // end-of-table / no valid formatted area
-      // type 17 with a known speed: byte 0x12 holds the memory type
+      // type 17 with a known size: byte 0x12 holds the memory type
       if (type == 17 && len > 18 && i + 18 < end)
       {
-        // A speed of 0 or 0xFFFF marks an empty slot or unknown speed, so such entries are passed
+        // A size of 0 or 0xFFFF marks an empty slot or unknown size, so such entries are passed
         // over and a later populated one can supply the type.
-        var speed = BitConverter.ToUInt16(buf, i + 12);
-        if (speed is not (0 or 0xFFFF) &&
+        var deviceSize = BitConverter.ToUInt16(buf, i + 12);
+        if (deviceSize is not (0 or 0xFFFF) &&
             (buf[i + 18] switch
             {
               24 => "DDR3", 26 => "DDR4", 27 => "LPDDR", 28 => "LPDDR2", 29 => "LPDDR3",
