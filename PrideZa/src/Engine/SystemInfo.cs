@@ -115,7 +115,7 @@ public static class SystemInfo
     return "";
   }
 
-  public static string DriveC(bool ru = true)
+  public static string SystemDrive(bool ru = true)
   {
     string gb(long bytes) => $"{Math.Round(bytes / 1024.0 / 1024.0 / 1024.0)} {(ru ? "ГБ" : "GB")}";
     try
@@ -135,7 +135,7 @@ public static class SystemInfo
   public static IReadOnlyList<string> Line(bool ru = true)
   {
     var parts = new List<string>();
-    foreach (Func<string> part in new Func<string>[] { Windows, Processor, VideoCards, () => Memory(ru), () => DriveC(ru) })
+    foreach (Func<string> part in new Func<string>[] { Windows, Processor, VideoCards, () => Memory(ru), () => SystemDrive(ru) })
     {
       // A throwing aspect is skipped so the other lines still appear.
       try { var s = part(); if (s.Length > 0) parts.Add(s); }
