@@ -1,10 +1,10 @@
 using Avalonia;
-using Avalonia.Controls;
+using Avalonia.Controls.ApplicationLifetimes;
 using Avalonia.Markup.Xaml;
 
 namespace PrideZa;
 
-public class App : Avalonia.Application
+public class App : Application
 {
     public override void Initialize()
     {
@@ -15,7 +15,7 @@ public class App : Avalonia.Application
     public override void OnFrameworkInitializationCompleted()
     {
         // Only a classic desktop lifetime gets a main window; other lifetimes open none.
-        if (ApplicationLifetime is Avalonia.Controls.ApplicationLifetimes.IClassicDesktopStyleApplicationLifetime desktop)
+        if (ApplicationLifetime is IClassicDesktopStyleApplicationLifetime desktop)
         {
             desktop.MainWindow = new MainWindow();
         }
